@@ -53,7 +53,7 @@ partial class cSerialPort : IDisposable
             m_port.PortName = new string(portname);
             m_port.BaudRate = baudrate;
 
-            m_port.DiscardNull = false;
+            // DiscardNull stays at its default, false: Mono throws NotImplementedException on its setter.
 
             //open the COM port
             m_port.Open();  
@@ -141,6 +141,37 @@ partial class cSerialPort : IDisposable
         }
 
         return c;
+    }
+
+    //read up to maxlen bytes with a timeout
+    //return the number of bytes read, 0 on a timeout or failure
+    public unsafe int read(sbyte* buffer, int maxlen, int timeout_ms)
+    {
+        int len = 0;
+        try
+        {
+            //Set time out for the port
+            if (timeout_ms > 0 &&
+                m_port.ReadTimeout != timeout_ms)
+            {
+                m_port.ReadTimeout = timeout_ms;
+            }
+
+            //waits for the first byte, then takes what has arrived
+            byte[] data = new byte[maxlen];
+            len = m_port.Read(data, 0, maxlen);
+
+            for (int i = 0; i < len; i++)
+            {
+                *(buffer + i) = (sbyte)data[i];
+            }
+        }
+        catch (Exception ex)
+        {
+            len = 0;
+        }
+
+        return len;
     }
 
     //read bytes with a timeout
