@@ -39,6 +39,14 @@ namespace vxboot.tests
             return updater.status;
         }
 
+        private static cXmodem1KSend.eStatus Sent(cXmodem1KSend sender)
+        {
+            // A sender whose thread died stays INPROGRESS: the test fails after a minute instead.
+            for (int waited = 0; (waited < 6000) && (sender.status == cXmodem1KSend.eStatus.INPROGRESS); waited++)
+                Thread.Sleep(10);
+            return sender.status;
+        }
+
         [Fact]
         public void UpdateProgramsEveryImage()
         {
@@ -80,6 +88,25 @@ namespace vxboot.tests
         }
 
         [Fact]
+        public void UpdateEndsInErrorWhenThePortGoesAway()
+        {
+            using (cBoardLink link = new cBoardLink(true))
+            {
+                string mkd = link.WriteFile("mkd.hex", HexImage(3000, false));
+
+                cUpdateManager updater = new cUpdateManager(null, null, mkd, null, false, link.host_port);
+                updater.start();
+                // Once the sender has the port, the port's name goes away, as when a USB adapter
+                // is pulled: the port cannot open again after the load.
+                while (updater.load_progress == 0)
+                    Thread.Sleep(1);
+                File.Delete(link.host_port);
+
+                Assert.Equal(cUpdateManager.eStatus.ERROR, Finish(updater));
+            }
+        }
+
+        [Fact]
         public void XmodemSendsTheFileWhole()
         {
             using (cBoardLink link = new cBoardLink(true))
@@ -94,9 +121,7 @@ namespace vxboot.tests
 
                 cXmodem1KSend sender = new cXmodem1KSend(mkd, link.host_port, 38400, Parity.None, 8, StopBits.One, Handshake.None);
                 sender.start();
-                while (sender.status == cXmodem1KSend.eStatus.INPROGRESS)
-                    Thread.Sleep(10);
-                Assert.Equal(cXmodem1KSend.eStatus.COMPLETE, sender.status);
+                Assert.Equal(cXmodem1KSend.eStatus.COMPLETE, Sent(sender));
                 Assert.Equal(100, sender.progress);
 
                 port.Open();
@@ -108,15 +133,20 @@ namespace vxboot.tests
         }
 
         [Fact]
-        public void XmodemReportsAPortThatCannotOpen()
+        public void XmodemReportsWhatCannotOpen()
         {
             string file = Path.GetTempFileName();
             cXmodem1KSend sender = new cXmodem1KSend(file, "/dev/no-such-port", 38400, Parity.None, 8, StopBits.One, Handshake.None);
             sender.start();
-            while (sender.status == cXmodem1KSend.eStatus.INPROGRESS)
-                Thread.Sleep(10);
-            Assert.Equal(cXmodem1KSend.eStatus.PORT_ERROR, sender.status);
-            File.Delete(file);
+            Assert.Equal(cXmodem1KSend.eStatus.PORT_ERROR, Sent(sender));
+
+            using (cBoardLink link = new cBoardLink(false))
+            {
+                File.Delete(file);
+                sender = new cXmodem1KSend(file, link.host_port, 38400, Parity.None, 8, StopBits.One, Handshake.None);
+                sender.start();
+                Assert.Equal(cXmodem1KSend.eStatus.FILE_ERROR, Sent(sender));
+            }
         }
     }
 }

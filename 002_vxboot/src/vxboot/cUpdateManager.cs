@@ -127,8 +127,8 @@ namespace vxboot
                 }
             }
 
-            // The MKD image gets up to 3 full load-verify-program attempts; any other image fails
-            // on the first error.
+            // The MKD image gets up to 3 full load-verify-program attempts, while the port is open;
+            // any other image fails on the first error.
             if (update_ok && (mkdimage != null) && (mkdimage != ""))
             {
                 int mkd_tries = 0;
@@ -136,7 +136,7 @@ namespace vxboot
                 {
                     update_ok = update_image(mkdimage, "progmkd", "verifyhex", -1);
                     ++mkd_tries;
-                } while (!update_ok && (mkd_tries < 3));
+                } while (!update_ok && port.IsOpen && (mkd_tries < 3));
             }
 
             if (update_ok && (aisimage != null) && (aisimage != ""))
@@ -275,8 +275,8 @@ namespace vxboot
             {
                 System.Threading.Thread.Sleep(10);
             }
-            // Gives the sender time to close the port before it is opened here again; an open
-            // failure is swallowed and shows up in the following commands.
+            // Gives the sender time to close the port before it is opened here again; if it cannot
+            // open, the load fails.
             System.Threading.Thread.Sleep(1000);
             try
             {
@@ -284,6 +284,7 @@ namespace vxboot
             }
             catch (Exception)
             {
+                return false;
             }
 
             return xmodem_sender.status == xmodem.cXmodem1KSend.eStatus.COMPLETE;

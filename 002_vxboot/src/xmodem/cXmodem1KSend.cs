@@ -58,12 +58,11 @@ namespace xmodem
         }
 
         /// <summary>
-        /// Waits for the send thread, then releases the port; throws if start() was never called,
-        /// since the thread is then null.
+        /// Waits for the send thread, if start() was called, then releases the port.
         /// </summary>
         ~cXmodem1KSend()
         {
-            while (sender_thread.IsAlive)
+            while ((sender_thread != null) && sender_thread.IsAlive)
             {
                 Thread.Sleep(10);
             }
@@ -131,9 +130,16 @@ namespace xmodem
             byte[] block = new byte[1024];
             byte block_number = 1;
 
-            // Opened outside the try; a missing file throws on the worker thread and status never
-            // leaves INPROGRESS.
-            FileStream fs = new FileStream(file_to_send, FileMode.Open, FileAccess.Read);
+            // A file that cannot be opened ends the transfer as FILE_ERROR.
+            FileStream fs = null;
+            try
+            {
+                fs = new FileStream(file_to_send, FileMode.Open, FileAccess.Read);
+            }
+            catch (Exception)
+            {
+                local_status = eStatus.FILE_ERROR;
+            }
 
             try
             {
@@ -253,7 +259,7 @@ namespace xmodem
                                 bytes_sent += block.Length;
                                 // Based on padded bytes, so the last block can go past 100%; it is
                                 // capped. An empty file ends at EOT before this division runs.
-                                transfer_progress = (bytes_sent * 100) / (int)fs.Length;
+                                transfer_progress = (int)((bytes_sent * 100L) / fs.Length);
                                 if (transfer_progress > 100)
                                 {
                                     transfer_progress = 100;
@@ -276,6 +282,10 @@ namespace xmodem
                 }
                 port.DiscardInBuffer();
                 port.Close();
+            }
+            if (fs != null)
+            {
+                fs.Close();
             }
             transfer_status = local_status;
         }
