@@ -12,7 +12,7 @@ link=$(mktemp -d)
 
 gcc -shared -fPIC -o stubs/libptyioctl.so stubs/ptyioctl.c -ldl
 dotnet build -v q -nologo stubs/board/board.csproj
-dotnet build -v q -nologo 002_vxboot/vxboot.csproj
+dotnet build -v q -nologo vxboot/vxboot.csproj
 export LD_PRELOAD=$PWD/stubs/libptyioctl.so MONO_IOMAP=all
 
 socat pty,raw,echo=0,link="$port" pty,raw,echo=0,link="$link/board" &
@@ -21,5 +21,5 @@ while [ ! -e "$link/board" ] || [ ! -e "$port" ]; do sleep 0.1; done
 mono stubs/board/bin/Debug/net48/board.exe "$link/board" "$images" &
 
 # The updater keeps its settings in xboot.ini in its working directory.
-cd 002_vxboot/bin/Debug/net48
+cd vxboot/bin/Debug/net48
 mono vxboot.exe

@@ -1,4 +1,4 @@
-// Stand-in for the C++ standard library that cSerialPort (001_part) was written against in
+// Stand-in for the C++ standard library that cSerialPort was written against in
 // C++/CLI: std.m is the C++ string (std::string), and Module1 holds the runtime functions that
 // cSerialPort calls on it, with operator new and delete. The text lives in unmanaged memory,
 // NUL-ended; a default m is the empty string.

@@ -1,4 +1,4 @@
-// Example of cSerialPort (001_part): opens a port, sends each command as a line and prints
+// Example of cSerialPort: opens a port, sends each command as a line and prints
 // what comes back until the port stays silent for cSerialPort.DEFAULT_TIMEOUT.
 // Usage: mono serialcmd.exe <port> <baud rate> <command>...
 using System;
