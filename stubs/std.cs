@@ -1,13 +1,13 @@
-// Stand-in for the C++ standard library that cSerialPort was written against in
-// C++/CLI: std.m is the C++ string (std::string), and Module1 holds the runtime functions that
+// Stand-in for the C++ standard library that cSerialPort was written against in C++/CLI:
+// std.basic_string is the C++ string (std::string), and Module1 holds the functions that
 // cSerialPort calls on it, with operator new and delete. The text lives in unmanaged memory,
-// NUL-ended; a default m is the empty string.
+// NUL-ended; a default basic_string is the empty string.
 using System;
 using System.Runtime.InteropServices;
 
 namespace std
 {
-    public unsafe struct m
+    public unsafe struct basic_string
     {
         internal sbyte* text;
         internal uint length;
@@ -16,21 +16,20 @@ namespace std
 
     public static unsafe class Module1
     {
-        // c_str: the text, NUL-ended
-        public static sbyte* om(m* str)
+        // the text, NUL-ended
+        public static sbyte* c_str(basic_string* str)
         {
             reserve(str, 0);
             return str->text;
         }
 
-        // size
-        public static uint oo(m* str)
+        public static uint size(basic_string* str)
         {
             return str->length;
         }
 
-        // assign a NUL-ended text
-        public static void oj(m* str, sbyte* text)
+        // takes a NUL-ended text
+        public static void assign(basic_string* str, sbyte* text)
         {
             uint n = 0;
             while (text[n] != 0)
@@ -42,16 +41,14 @@ namespace std
             str->length = n;
         }
 
-        // clear
-        public static void ol(m* str)
+        public static void clear(basic_string* str)
         {
             str->length = 0;
             if (str->text != null)
                 str->text[0] = 0;
         }
 
-        // push_back
-        public static void ok(m* str, sbyte c)
+        public static void push_back(basic_string* str, sbyte c)
         {
             reserve(str, str->length + 1);
             str->text[str->length] = c;
@@ -59,32 +56,30 @@ namespace std
             str->text[str->length] = 0;
         }
 
-        // operator new
-        public static void* oq(uint n)
+        public static void* operator_new(uint n)
         {
             return (void*)Marshal.AllocHGlobal(new IntPtr(n));
         }
 
-        // operator delete
-        public static void ot(void* p)
+        public static void operator_delete(void* p)
         {
             Marshal.FreeHGlobal(new IntPtr(p));
         }
 
         // Makes room for n chars and the NUL, keeping the text.
-        private static void reserve(m* str, uint n)
+        private static void reserve(basic_string* str, uint n)
         {
             if ((str->text != null) && (n < str->capacity))
                 return;
 
             uint capacity = n + 16;
-            sbyte* text = (sbyte*)oq(capacity);
+            sbyte* text = (sbyte*)operator_new(capacity);
             text[0] = 0;
             if (str->text != null)
             {
                 for (uint i = 0; i <= str->length; i++)
                     text[i] = str->text[i];
-                ot(str->text);
+                operator_delete(str->text);
             }
             str->text = text;
             str->capacity = capacity;

@@ -15,11 +15,11 @@ namespace vxboot.tests
             }
         }
 
-        private static void Set(m* str, string value)
+        private static void Set(basic_string* str, string value)
         {
             fixed (byte* text = Encoding.ASCII.GetBytes(value + "\0"))
             {
-                Module1.oj(str, (sbyte*)text);
+                Module1.assign(str, (sbyte*)text);
             }
         }
 
@@ -34,7 +34,7 @@ namespace vxboot.tests
                 peer.NewLine = "\r\n";
                 peer.ReadTimeout = 2000;
                 peer.Open();
-                m text = new m();
+                basic_string text = new basic_string();
 
                 Set(&text, "xload");
                 Assert.Equal(7, port.writeline(&text));
@@ -45,18 +45,18 @@ namespace vxboot.tests
 
                 peer.WriteLine("XBOOT>");
                 Assert.Equal(6, port.readline(&text, 1000));
-                Assert.Equal("XBOOT>", new string(Module1.om(&text)));
+                Assert.Equal("XBOOT>", new string(Module1.c_str(&text)));
 
                 peer.Write("123456");
                 System.Threading.Thread.Sleep(200);
                 Assert.Equal(4, port.ReadInto(&text, 4, 1000));
-                Assert.Equal("1234", new string(Module1.om(&text)));
+                Assert.Equal("1234", new string(Module1.c_str(&text)));
                 Assert.Equal('5', port.ReadByte(1000));
 
                 port.flushInput();
                 Assert.Equal(-1, port.ReadByte(200));
                 Assert.Equal(0, port.ReadInto(&text, 4, 200));
-                Assert.Equal("", new string(Module1.om(&text)));
+                Assert.Equal("", new string(Module1.c_str(&text)));
             }
         }
 

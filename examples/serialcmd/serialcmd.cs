@@ -21,19 +21,19 @@ static class serialcmd
             }
         }
 
-        std.m command = new std.m();
-        std.m reply = new std.m();
+        std.basic_string command = new std.basic_string();
+        std.basic_string reply = new std.basic_string();
         for (int i = 2; i < args.Length; i++)
         {
             fixed (byte* text = Encoding.ASCII.GetBytes(args[i] + "\0"))
             {
-                Module1.oj(&command, (sbyte*)text);
+                Module1.assign(&command, (sbyte*)text);
             }
             port.writeline(&command);
 
             while (port.ReadInto(&reply, 256, cSerialPort.DEFAULT_TIMEOUT) > 0)
             {
-                Console.Write(new string(Module1.om(&reply)));
+                Console.Write(new string(Module1.c_str(&reply)));
             }
             Console.WriteLine();
         }

@@ -82,14 +82,14 @@ partial class cSerialPort : IDisposable
 
 
     //send a buffer down the serial port.
-    public unsafe int write(std.m* str)
+    public unsafe int write(std.basic_string* str)
     {
         int len = 0;
         try
         {
-            string s = new string(Module1.om(str));       //copies the buffer
+            string s = new string(Module1.c_str(str));       //copies the buffer
             m_port.Write(s);
-            len = (int)Module1.oo(str);
+            len = (int)Module1.size(str);
         }
         catch (Exception ex)
         {
@@ -100,15 +100,15 @@ partial class cSerialPort : IDisposable
     }
 
     //send a buffer down the serial port, terminated by newline
-    public unsafe int writeline(std.m* str)
+    public unsafe int writeline(std.basic_string* str)
     {
         int len = 0;
         try
         {
-            String s = new string(Module1.om(str));       //copies the buffer
+            String s = new string(Module1.c_str(str));       //copies the buffer
             m_port.WriteLine(s);
             // The count includes the two characters of NewLine "\r\n".
-            len = m_port.NewLine.Length + (int)Module1.oo(str);
+            len = m_port.NewLine.Length + (int)Module1.size(str);
         }
         catch (Exception ex)
         {
@@ -176,23 +176,23 @@ partial class cSerialPort : IDisposable
 
     //read bytes with a timeout
     //return non-zero if at least 1 byte read
-    public unsafe int ReadInto(std.m* str, int maxlen, int timeout_ms)
+    public unsafe int ReadInto(std.basic_string* str, int maxlen, int timeout_ms)
     {
         // The extra byte holds the zero written at index x, so x must stay within 0..maxlen.
-        sbyte* p = (sbyte*)Module1.oq((uint)(maxlen + 1));
+        sbyte* p = (sbyte*)Module1.operator_new((uint)(maxlen + 1));
 
         int x = read(p, maxlen, timeout_ms);
         *(p + x) = 0;
 
-        Module1.oj(str, p);
-        Module1.ot((void*)p);
+        Module1.assign(str, p);
+        Module1.operator_delete((void*)p);
 
         return x;   //number of bytes read
     }
 
     //read all the bytes send until a newline received, or timeout
     //the new line is auto stripped by readline
-    public unsafe int readline(std.m* str, int timeout_ms)
+    public unsafe int readline(std.basic_string* str, int timeout_ms)
     {
         try
         {
@@ -204,7 +204,7 @@ partial class cSerialPort : IDisposable
             }
 
             //clear the string
-            Module1.ol(str);
+            Module1.clear(str);
 
             //read a line from the port
             String s = m_port.ReadLine();
@@ -212,7 +212,7 @@ partial class cSerialPort : IDisposable
             for (int i = 0; i < s.Length; i++)
             {
                 // The cast keeps only the low 8 bits of each char.
-                Module1.ok(str, (sbyte)s[i]);
+                Module1.push_back(str, (sbyte)s[i]);
             }
 
         }
@@ -221,7 +221,7 @@ partial class cSerialPort : IDisposable
         }
 
         // On a timeout after the clear, the string stays empty.
-        return (int)Module1.oo(str);
+        return (int)Module1.size(str);
     }
 
     public void flushInput()
