@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using std;
 using System.IO.Ports;
-using System.Runtime.InteropServices;
 
 
 partial class cSerialPort : IDisposable
@@ -23,7 +22,6 @@ partial class cSerialPort : IDisposable
     }
 
 
-    [return: MarshalAsAttribute(UnmanagedType.U1)]
     public unsafe bool Open(sbyte* portname, int baudrate)
     {
         // Any failure is swallowed here, so callers learn of it only from the false returned
@@ -43,7 +41,7 @@ partial class cSerialPort : IDisposable
             m_port.StopBits = StopBits.One;
             m_port.Handshake = Handshake.None;
             // This resets any timeout that an earlier ReadByte or readline call set on this port.
-            m_port.ReadTimeout = 1000; //1 second;
+            m_port.ReadTimeout = DEFAULT_TIMEOUT;
             m_port.NewLine = "\r\n"; //new line on \r\n
 
             // DTR is raised while the port is open; close lowers it before closing.
@@ -185,7 +183,7 @@ partial class cSerialPort : IDisposable
         *(p + x) = 0;
 
         Module1.assign(str, p);
-        Module1.operator_delete((void*)p);
+        Module1.operator_delete(p);
 
         return x;   //number of bytes read
     }
@@ -238,7 +236,7 @@ partial class cSerialPort : IDisposable
    
     #region IDisposable implementation
 
-    protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool disposing)
+    protected virtual void Dispose(bool disposing)
     {
         if (disposing)
         {

@@ -206,12 +206,8 @@ namespace vxboot
         {
             get
             {
-                String version_string = String.Empty;
-
                 // Returns null when the key is absent. The title then ends in a bare space.
-                version_string = config.ReadValue("general_info", "version", null);
-
-                return version_string;
+                return config.ReadValue("general_info", "version", null);
             }
         }
         #endregion

@@ -267,7 +267,7 @@ namespace vxboot
             port.WriteLine("xload");
             port.Close();
 
-            xmodem_sender = new xmodem.cXmodem1KSend(filename, portname, fast_load ? 115200 : (int)38400, Parity.None, 8, StopBits.One, Handshake.None);
+            xmodem_sender = new xmodem.cXmodem1KSend(filename, portname, fast_load ? 115200 : 38400, Parity.None, 8, StopBits.One, Handshake.None);
             xmodem_sender.start();
             // Polls until the sender thread leaves INPROGRESS; it always sets a final status when
             // it ends.
